@@ -25,6 +25,54 @@ namespace SecuGen.FDxSDKPro.Windows
         private const Int32 MAX_DEVICES = 30;
         private SGFPMDeviceList[] m_EnumDevices = null;
 
+        public unsafe SGFingerPrintManager()
+        {
+            m_hLib = Module.LoadLibraryA("sgfplib.dll");
+            if (m_hLib != 0)
+            {
+                m_SGFPM = Module.SGFPM_Create();
+            }
+        }
+
+        unsafe ~SGFingerPrintManager()
+        {
+            if (m_SGFPM != null)
+            {
+                Module.SGFPM_Terminate(m_SGFPM);
+                m_SGFPM = null;
+            }
+            if (m_hLib != 0)
+            {
+                Module.FreeLibrary(m_hLib);
+                m_hLib = 0;
+            }
+        }
+
+        public unsafe Int32 EnumerateDevice()
+        {
+            if (m_SGFPM == null)
+            {
+                return (Int32)SGFPMError.ERROR_DLLLOAD_FAILED;
+            }
+
+            Int32 ndevs = 0;
+            Int32 error = Module.SGFPM_EnumerateDevice(m_SGFPM, &ndevs);
+            if (error != (Int32)SGFPMError.ERROR_NONE)
+            {
+                return error;
+            }
+
+            m_EnumDevices = new SGFPMDeviceList[MAX_DEVICES];
+            m_NumberOfDevice = Math.Min(ndevs, MAX_DEVICES);
+            for (Int32 i = 0; i < m_NumberOfDevice; i++)
+            {
+                m_EnumDevices[i] = new SGFPMDeviceList();
+                Module.SGFPM_GetEnumDeviceInfo(m_SGFPM, i, m_EnumDevices[i]);
+            }
+
+            return (Int32)SGFPMError.ERROR_NONE;
+        }
+
         public Int32 NumberOfDevice
         {
             get
@@ -54,6 +102,20 @@ namespace SecuGen.FDxSDKPro.Windows
             typeof(object).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, null);
         }
     }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public class SGFPMDeviceList
+    {
+        public Int32 DevName;
+        public Int32 DevID;
+        public Int16 DevType;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
+        public String DevSN;
+    }
+}
+
+struct SGFPM
+{
 }
 
 class Module
@@ -66,6 +128,18 @@ class Module
 
     [DllImport("kernel32.dll")] 
     public static extern int GetProcAddress(int hModule, String procName);
+
+    [DllImport("sgfplib.dll")]
+    public static extern unsafe SGFPM* SGFPM_Create();
+
+    [DllImport("sgfplib.dll")]
+    public static extern unsafe int SGFPM_Terminate(SGFPM* pFPM);
+
+    [DllImport("sgfplib.dll")]
+    public static extern unsafe int SGFPM_EnumerateDevice(SGFPM* pFPM, int* ndevs);
+
+    [DllImport("sgfplib.dll")]
+    public static extern unsafe int SGFPM_GetEnumDeviceInfo(SGFPM* pFPM, int nDev, [Out] SecuGen.FDxSDKPro.Windows.SGFPMDeviceList devList);
 };
 
 namespace SecuGen.FDxSDKPro.Windows
