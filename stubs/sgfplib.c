@@ -36,8 +36,6 @@ int SGFPM_EnumerateDevice(FPM *fpm, int *ndevs)
 
 int SGFPM_GetEnumDeviceInfo(FPM *fpm, int nDev, DeviceList *devList)
 {
-    if (nDev < 0 || nDev >= fpm->count)
-        return 3;
     *devList = fpm->devs[nDev];
     return 0;
 }
