@@ -17,6 +17,7 @@ public class Tests
         Assert.Equal((Int32)SGFPMError.ERROR_NONE, fpm.GetEnumDeviceInfo(1, devList));
         Assert.Equal(2, devList.DevName);
         Assert.Equal(20, devList.DevID);
+        Assert.Equal(3, devList.DevType);
         Assert.Equal("SN-B", devList.DevSN);
         Assert.Equal((Int32)SGFPMError.ERROR_INVALID_PARAM, fpm.GetEnumDeviceInfo(2, devList));
     }

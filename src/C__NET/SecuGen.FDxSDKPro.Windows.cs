@@ -90,7 +90,7 @@ namespace SecuGen.FDxSDKPro.Windows
 
             devList.DevName = m_EnumDevices[nDevs].DevName;
             devList.DevID = m_EnumDevices[nDevs].DevID;
-            devList.DevType = (Int16)m_EnumDevices[nDevs].DevID;
+            devList.DevType = m_EnumDevices[nDevs].DevType;
             devList.DevSN = m_EnumDevices[nDevs].DevSN;
 
             return (Int32)SGFPMError.ERROR_NONE;
