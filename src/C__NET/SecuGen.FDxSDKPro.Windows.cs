@@ -81,17 +81,17 @@ namespace SecuGen.FDxSDKPro.Windows
             }
         }
 
-        public Int32 GetEnumDeviceInfo(Int32 nDevs, SGFPMDeviceList devList)
+        public Int32 GetEnumDeviceInfo(Int32 nDev, SGFPMDeviceList devList)
         {
-            if (nDevs >= m_NumberOfDevice)
+            if (nDev >= m_NumberOfDevice)
             {
                 return (Int32)SGFPMError.ERROR_INVALID_PARAM;
             }
 
-            devList.DevName = m_EnumDevices[nDevs].DevName;
-            devList.DevID = m_EnumDevices[nDevs].DevID;
-            devList.DevType = m_EnumDevices[nDevs].DevType;
-            devList.DevSN = m_EnumDevices[nDevs].DevSN;
+            devList.DevName = m_EnumDevices[nDev].DevName;
+            devList.DevID = m_EnumDevices[nDev].DevID;
+            devList.DevType = m_EnumDevices[nDev].DevType;
+            devList.DevSN = m_EnumDevices[nDev].DevSN;
 
             return (Int32)SGFPMError.ERROR_NONE;
         }
