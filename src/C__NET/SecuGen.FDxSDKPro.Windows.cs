@@ -140,7 +140,7 @@ class Module
 
     [DllImport("sgfplib.dll")]
     public static extern unsafe int SGFPM_GetEnumDeviceInfo(SGFPM* pFPM, int nDev, [Out] SecuGen.FDxSDKPro.Windows.SGFPMDeviceList devList);
-};
+}
 
 namespace SecuGen.FDxSDKPro.Windows
 {
